@@ -38,6 +38,7 @@ public class BallScript : MonoBehaviour
 
     public virtual void IncreaseVelocity()
     {
+        Check();
         rigidbody.velocity = rigidbody.velocity * 1.05f;
         yValue = rigidbody.position.y;
     }

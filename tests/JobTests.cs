@@ -82,12 +82,18 @@ public class JobTests
     }
 
     [Fact]
-    public void BallSpeedsUpEverySecond()
+    public void BallSpeedsUpEverySecondAndLeavesFlatLoops()
     {
         Program.Level1();
+        Frames(2, 1f);
+        Rigidbody ball = Ball().rigidbody;
+        ball.position = ball.position + new Vector3(0f, 0.5f, 0f);
         Engine.Step(1f);
-        Frames(10, 1f);
-        Assert.Equal(1.63f, Ball().rigidbody.velocity.y / 300f, 2);
+        Assert.Equal(1f, ball.position.y);
+        Engine.Step(1f);
+        Assert.Equal(2.2f, ball.position.y, 3);
+        Frames(7, 1f);
+        Assert.Equal(1.63f, ball.velocity.y / 300f, 2);
     }
 
     [Fact]
