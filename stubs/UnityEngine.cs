@@ -180,7 +180,7 @@ public static class Engine
         Time.deltaTime = deltaTime;
         Time.time += deltaTime;
         for (int i = 0; i < scene.Count; i++)
-            foreach (MonoBehaviour s in scene[i].components.OfType<MonoBehaviour>().Where(s => !s.started).ToArray())
+            foreach (MonoBehaviour s in scene[i].components.OfType<MonoBehaviour>().Where(s => !s.started))
             {
                 s.started = true;
                 Send(s, "Start", null);
