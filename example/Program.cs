@@ -23,11 +23,12 @@ public static class Program
         GameObject paddle = new GameObject("Paddle");
         paddle.AddComponent<PaddleScript>().ballPref = ball;
         paddle.AddComponent<Collider>();
-        return Bricks(paddle);
+        Bricks();
+        return paddle;
     }
 
     // The bricks (1 and 4 hit points) and the death field of a level; level2 has the same layout.
-    public static GameObject Bricks(GameObject paddle)
+    public static void Bricks()
     {
         foreach (int hitPoints in new[] { 1, 4 })
         {
@@ -40,7 +41,6 @@ public static class Program
             script.green = new Texture2D { name = "green" };
         }
         new GameObject("DeathField").AddComponent<DeathFieldScript>();
-        return paddle;
     }
 
     public static void Main()
@@ -64,7 +64,7 @@ public static class Program
             brick.SendMessage("OnCollisionEnter", new Collision());
             Frames("brick hit: " + brick.GetComponent<Renderer>().material.mainTexture?.name, 0, 0f);
         }
-        Bricks(paddle);
+        Bricks();
         Frames("level2 starts", 1, 0.25f);
         while (Application.loadedLevelName != "gameOver")
         {

@@ -151,7 +151,7 @@ public class JobTests
         Assert.DoesNotContain(ball, Engine.scene);
         Assert.NotNull(Ball());
 
-        Program.Bricks(paddle);
+        Program.Bricks();
         Engine.Step(0.25f);
         ClearBricks();
         Assert.Equal("level3", Application.loadedLevelName);
