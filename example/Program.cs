@@ -6,12 +6,10 @@ using UnityEngine;
 
 public static class Program
 {
-    // A fresh run of the game: an empty scene, the scripts' statics as at start, and level1's objects.
+    // A game from level1: an empty scene and level1's objects.
     public static GameObject Level1()
     {
         Engine.Clear();
-        BrickScript.numOfBricks = 0;
-        BrickScript.levelCount = 1;
         Application.loadedLevelName = "level1";
         GameObject ball = new GameObject("Ball");
         ball.AddComponent<Rigidbody>().isKinematic = true;

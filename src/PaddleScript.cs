@@ -61,6 +61,8 @@ public class PaddleScript : MonoBehaviour
         else
         {
             UnityEngine.Object.Destroy(this.gameObject);
+            BrickScript.numOfBricks = 0;
+            BrickScript.levelCount = 1;
             Application.LoadLevel("gameOver");
         }
     }

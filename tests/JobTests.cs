@@ -8,6 +8,7 @@ public class JobTests
 {
     static GameObject Ball() => GameObject.Find("Ball(Clone)");
     static string Text(string name) => GameObject.Find(name).GetComponent<GUIText>().text;
+    public JobTests() { BrickScript.numOfBricks = 0; BrickScript.levelCount = 1; } // a fresh run
     static float PaddleX() => GameObject.Find("Paddle").transform.position.x;
     static void Frames(int count, float deltaTime)
     {
@@ -101,6 +102,9 @@ public class JobTests
     {
         Program.Level1();
         Engine.Step(0.25f);
+        ClearBricks();
+        Program.Bricks();
+        Engine.Step(0.25f);
         GameObject field = GameObject.Find("DeathField"), first = Ball();
         field.SendMessage("OnTriggerEnter", GameObject.Find("Paddle").GetComponent<Collider>());
         Assert.Equal("Lives: 3", Text("guiLives"));
@@ -112,6 +116,11 @@ public class JobTests
         Assert.Equal("Lives: 0", Text("guiLives"));
         Assert.Null(GameObject.Find("Paddle"));
         Assert.Equal("gameOver", Application.loadedLevelName);
+
+        Program.Level1(); // a new game, with level2's bricks left
+        Engine.Step(0.25f);
+        ClearBricks();
+        Assert.Equal("level2", Application.loadedLevelName);
     }
 
     [Fact]
