@@ -23,10 +23,10 @@ public class PaddleScript : MonoBehaviour
         GameObject val2 = GameObject.Find("guiScore");
         guiScore = (GUIText) val2.GetComponent("GUIText");
         guiScore.text = RuntimeServices.op_Addition("Score: ", score);
-        SpwanBall();
+        SpawnBall();
     }
 
-    public virtual void SpwanBall()
+    public virtual void SpawnBall()
     {
         if (ballPref == null)
         {
@@ -56,7 +56,7 @@ public class PaddleScript : MonoBehaviour
         guiLives.text = RuntimeServices.op_Addition("Lives: ", lives);
         if (lives > 0)
         {
-            SpwanBall();
+            SpawnBall();
         }
         else
         {
@@ -69,7 +69,7 @@ public class PaddleScript : MonoBehaviour
 
     public virtual void OnLevelWasLoaded()
     {
-        SpwanBall();
+        SpawnBall();
     }
 
     public virtual void Update()
