@@ -29,9 +29,8 @@ public class BallScript : MonoBehaviour
         if (!(Mathf.Abs(rigidbody.position.y - yValue) >= 0.5f))
         {
             Debug.Log("Inside");
-            float num = rigidbody.position.y + 1.2f;
             Vector3 position = rigidbody.position;
-            position.y = num;
+            position.y = position.y + 1.2f;
             rigidbody.position = position;
         }
     }

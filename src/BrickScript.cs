@@ -28,24 +28,15 @@ public class BrickScript : MonoBehaviour
         // then green; higher values show no change until 3.
         if (hitPoints == 3)
         {
-            Renderer component = renderer;
-            Material material = component.material;
-            Texture2D val = orange;
-            material.mainTexture = val;
+            renderer.material.mainTexture = orange;
         }
         if (hitPoints == 2)
         {
-            Renderer component2 = renderer;
-            Material material2 = component2.material;
-            Texture2D val2 = yellow;
-            material2.mainTexture = val2;
+            renderer.material.mainTexture = yellow;
         }
         if (hitPoints == 1)
         {
-            Renderer component3 = renderer;
-            Material material3 = component3.material;
-            Texture2D val3 = green;
-            material3.mainTexture = val3;
+            renderer.material.mainTexture = green;
         }
         if (hitPoints == 0)
         {

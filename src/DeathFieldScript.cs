@@ -14,11 +14,10 @@ public class DeathFieldScript : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider other)
     {
-        UnityEngine.Object component = other.GetComponent("BallScript");
-        BallScript component2 = (BallScript) component;
-        if (component2 != null)
+        BallScript ball = (BallScript) other.GetComponent("BallScript");
+        if (ball != null)
         {
-            component2.Die();
+            ball.Die();
         }
     }
 
