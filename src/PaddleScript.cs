@@ -74,7 +74,6 @@ public class PaddleScript : MonoBehaviour
 
     public virtual void Update()
     {
-        Transform transform = this.transform;
         float d = paadleSpeed * Time.deltaTime;
         float axis = Input.GetAxis("Horizontal");
         transform.Translate(d * axis, 0f, 0f);
@@ -117,10 +116,8 @@ public class PaddleScript : MonoBehaviour
             Vector3 position8 = transform.position;
             Vector3 vector2 = position8 + new Vector3(0f, 0.5f, 0f);
             rigidbody.position = vector2;
-            Rigidbody component = ourBall.rigidbody;
-            component.isKinematic = false;
-            Rigidbody rigidbody2 = ourBall.rigidbody;
-            rigidbody2.AddForce(100f, 300f, 0f);
+            rigidbody.isKinematic = false;
+            rigidbody.AddForce(100f, 300f, 0f);
             ourBall = null;
         }
     }
@@ -137,9 +134,8 @@ public class PaddleScript : MonoBehaviour
                 // adds force 150 in x.
                 float x = val.point.x;
                 float num = this.transform.position.x;
-                ContactPoint contactPoint = val;
                 float num2 = x - num;
-                Rigidbody rigidbody = contactPoint.otherCollider.rigidbody;
+                Rigidbody rigidbody = val.otherCollider.rigidbody;
                 rigidbody.AddForce(300f * num2, 0f, 0f);
             }
         }
